@@ -47,7 +47,7 @@ public class GameTests
   }
 
   [Fact]
-  public void StartGameOpensFirstCardAfterAnEarlierGame()
+  public void ShowHomeUIThenStartGameOpensFirstCardAgain()
   {
     Type("startGame", "next", "next", "showHomeUI");
     Assert.Equal("home", scene.ScreenName());
@@ -129,13 +129,6 @@ public class GameTests
     Assert.Equal("0:00", game.timerText.text);
     Assert.Equal("result", scene.ScreenName());
     Assert.Equal(new[] { game.timerDing }, AudioSource.played.Skip(played));
-  }
-
-  [Fact]
-  public void ShowHomeUIOpensHome()
-  {
-    Type("startGame", "showHomeUI");
-    Assert.Equal("home", scene.ScreenName());
   }
 
   [Fact]
