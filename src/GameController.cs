@@ -88,6 +88,7 @@ public class GameController : MonoBehaviour
       }
       else if (uiManager.currentUI == uiManager.timerUI)
       {
+        resetTimer();
         uiManager.showUI(uiManager.cardUI);
       }
       else if (uiManager.currentUI == uiManager.homeUI)
@@ -174,7 +175,7 @@ public class GameController : MonoBehaviour
     {
       if (current == card.Length - 1)
       {
-        uiManager.showUI(uiManager.timerUI);
+        showTimerUI();
       }
       else
       {
@@ -216,6 +217,7 @@ public class GameController : MonoBehaviour
 
   public void showHomeUI()
   {
+    resetTimer();
     uiManager.showUI(uiManager.homeUI);
 
   }

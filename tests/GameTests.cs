@@ -49,7 +49,8 @@ public class GameTests
   [Fact]
   public void ShowHomeUIThenStartGameOpensFirstCardAgain()
   {
-    Type("startGame", "next", "next", "showHomeUI");
+    Type("startGame", "next", "next", "showTimerUI", "startTimer", "showHomeUI");
+    At(Time.time + 241);
     Assert.Equal("home", scene.ScreenName());
     Type("startGame");
     AssertCard("1", FirstCard);
@@ -58,7 +59,9 @@ public class GameTests
   [Fact]
   public void NextAndPrevMoveThroughCardsAndLeaveAtTheEnds()
   {
-    Type("startGame", "next", "next", "prev");
+    StartRoundAtZero();
+    At(241);
+    Type("Escape", "startGame", "next", "next", "prev");
     AssertCard("2", "Would you like to be famous? In what way?");
     for (int i = 2; i < 36; i++)
     {
@@ -67,6 +70,7 @@ public class GameTests
     Assert.Equal("36", game.countText.text);
     Type("next");
     Assert.Equal("timer", scene.ScreenName());
+    Assert.Equal("4:00", game.timerText.text);
     Type("startGame", "prev");
     Assert.Equal("home", scene.ScreenName());
   }
@@ -76,7 +80,8 @@ public class GameTests
   {
     Type("startGame", "next", "Escape");
     AssertCard("1", FirstCard);
-    Type("showTimerUI", "Escape");
+    Type("showTimerUI", "startTimer", "Escape");
+    At(Time.time + 241);
     Assert.Equal("card", scene.ScreenName());
     Type("next", "endTimer", "Escape");
     Assert.Equal("home", scene.ScreenName());
