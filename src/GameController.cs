@@ -132,7 +132,7 @@ public class GameController : MonoBehaviour
         else
         {
           // Index 1 is padded to two digits, so 5 seconds shows as "x:05".
-          timerText.text = string.Format("{0:0}:{01:00}", minute, sec);
+          timerText.text = string.Format("{0:0}:{1:00}", minute, sec);
         }
       }
     }
